@@ -212,8 +212,17 @@ namespace ZzzPatReportViewer
         bool IsOutlookInstalled()
         {
             // Looks up the Outlook.Application ProgID; null means it is not registered on this
-            // machine.
-            Type officeType = Type.GetTypeFromProgID("Outlook.Application");
+            // machine. Where the platform has no ProgID look-up, Outlook is taken as registered,
+            // and the check for a running Outlook at the click decides.
+            Type officeType;
+            try
+            {
+                officeType = Type.GetTypeFromProgID("Outlook.Application");
+            }
+            catch (NotImplementedException)
+            {
+                return true;
+            }
             
             return (officeType != null);
         }

@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
-using ZzzPatReportViewer.DataTransfer;
 
 namespace ZzzPatReportViewer.Reports
 {
