@@ -63,8 +63,10 @@ namespace ZzzPatReportViewer
             if (report.AdjustReportSize)
             {
                 // A fixed border and no maximize or minimize box keep the window at ReportSize.
-                parentForm.Size = report.ReportSize;
+                // The border is set first, since changing it keeps the client size and so
+                // changes the window size.
                 parentForm.FormBorderStyle = FormBorderStyle.FixedSingle;
+                parentForm.Size = report.ReportSize;
                 parentForm.MaximizeBox = false;
                 parentForm.MinimizeBox = false;
             }

@@ -87,7 +87,7 @@ namespace CrystalDecisions.Windows.Forms
 
         public int AllowedExportFormats { get; set; }
 
-        public bool EnableDrillDown { get; set; }
+        public bool EnableDrillDown { get; set; } = true;
 
         /// <summary>
         /// A ReportDocument set here is shown from its page 1.
