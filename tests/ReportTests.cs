@@ -26,13 +26,6 @@ namespace ZzzPatReportViewer.Tests
             }
         }
 
-        static Report Prepared(string reportType, string data, string reports = null)
-        {
-            Report report = ReportFactory.GetReport(reportType);
-            Assert.True(report.Prepare(reports ?? TestFolders.Reports, data, false, true));
-            return report;
-        }
-
         static string ExportedText(Report report)
         {
             return File.ReadAllText(report.Export(ExportType.PDF, "SLEEP"));
@@ -85,7 +78,7 @@ namespace ZzzPatReportViewer.Tests
             string data = TestFolders.Copy();
             File.Delete(Path.Combine(data, "SleepStagesChart.xml"));
 
-            string text = ExportedText(Prepared("SLEEP", data));
+            string text = ExportedText(TestFolders.Prepared("SLEEP", data));
 
             Assert.DoesNotContain("Subreport: SleepStagesChart", text);
             Assert.Contains("Subreport: HeartRateTimeline", text);
@@ -101,7 +94,7 @@ namespace ZzzPatReportViewer.Tests
             EditReportData(Path.Combine(data, "PatientReport.xml"), "LogoIncluded", "true");
             EditReportData(Path.Combine(data, "PatientReport.xml"), "LogoPath", logo);
 
-            Report report = Prepared("SLEEP", data);
+            Report report = TestFolders.Prepared("SLEEP", data);
 
             string text = ExportedText(report);
             Assert.Contains("Picture LogoPlaceholder: 2000 x 1000", text);
@@ -111,19 +104,19 @@ namespace ZzzPatReportViewer.Tests
             data = TestFolders.Copy();
             EditReportData(Path.Combine(data, "PatientReport.xml"), "LogoIncluded", "true");
             EditReportData(Path.Combine(data, "PatientReport.xml"), "LogoPath", Path.Combine(data, "none.png"));
-            Assert.Contains("LogoIncluded=False", ExportedText(Prepared("SLEEP", data)));
+            Assert.Contains("LogoIncluded=False", ExportedText(TestFolders.Prepared("SLEEP", data)));
         }
 
         [Fact]
         public void SummaryPage_TitleIsPatientIdLabelAndTime_OrMultireportWithoutId()
         {
-            Assert.Matches(@"^P12_SleepSummary_\d{12}$", Prepared("SUMMARY", TestFolders.Copy()).CrReportDocument.SummaryInfo.ReportTitle);
+            Assert.Matches(@"^P12_SleepSummary_\d{12}$", TestFolders.Prepared("SUMMARY", TestFolders.Copy()).CrReportDocument.SummaryInfo.ReportTitle);
 
             string data = TestFolders.Copy();
             XDocument summary = XDocument.Load(Path.Combine(data, "SummaryPage.xml"));
             summary.Root.Element("ReportData").Element("PatientID").Remove();
             summary.Save(Path.Combine(data, "SummaryPage.xml"));
-            Assert.Matches(@"^multireport_SleepSummary_\d{12}$", Prepared("SUMMARY", data).CrReportDocument.SummaryInfo.ReportTitle);
+            Assert.Matches(@"^multireport_SleepSummary_\d{12}$", TestFolders.Prepared("SUMMARY", data).CrReportDocument.SummaryInfo.ReportTitle);
         }
 
         [Fact]

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Xunit;
+using ZzzPatReportViewer.Reports;
 
 // The viewer tests open forms, and each test works in folders of its own: run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -40,6 +41,16 @@ namespace ZzzPatReportViewer.Tests
             foreach (string file in Directory.GetFiles(source ?? Path.Combine(Root, "stubs", "data")))
                 File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
             return folder;
+        }
+
+        /// <summary>
+        /// A report from the factory, prepared as Program prepares it.
+        /// </summary>
+        public static Report Prepared(string reportType, string data)
+        {
+            Report report = ReportFactory.GetReport(reportType);
+            Assert.True(report.Prepare(Reports, data, false, true));
+            return report;
         }
 
         public static void Run(params string[] args)

@@ -17,10 +17,8 @@ namespace ZzzPatReportViewer.Tests
     {
         static Form1 Open(string reportType, string data)
         {
-            Report report = ReportFactory.GetReport(reportType);
-            Assert.True(report.Prepare(TestFolders.Reports, data, false, true));
             Form1 form = new Form1();
-            Assert.True(form.PrepareReportForm(report));
+            Assert.True(form.PrepareReportForm(TestFolders.Prepared(reportType, data)));
             return form;
         }
 
@@ -113,9 +111,7 @@ namespace ZzzPatReportViewer.Tests
         public void SavedReport_JumpsToTheLastPageLessJumpBackPages_AfterLoadDelay()
         {
             string data = TestFolders.Copy();
-            Report sleep = ReportFactory.GetReport("SLEEP");
-            Assert.True(sleep.Prepare(TestFolders.Reports, data, false, true));
-            sleep.Export(ExportType.RPT, "SLEEP");
+            TestFolders.Prepared("SLEEP", data).Export(ExportType.RPT, "SLEEP");
 
             using (Form1 form = Open("SAVED", data))
             {
