@@ -34,6 +34,7 @@ namespace ZzzPatReportViewer
         static Severity _logLevel = Severity.None;
         static Logger _instance;
         static Mutex WriteMutex;
+        static FileStream LogStream;
 
         private Logger()
         {
@@ -109,7 +110,9 @@ namespace ZzzPatReportViewer
             // configure the trace listener to output to the log file
             var fileStream = new FileStream(logFile, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
             // The stream allows shared read and write, so several processes can append to one
-            // file. AutoFlush puts each line on disk straight away.
+            // file; Log moves it to the file's end before each line, since another process may
+            // have written there. AutoFlush puts each line on disk straight away.
+            LogStream = fileStream;
             var multiProcLogListener = new TextWriterTraceListener(fileStream);
 
             Trace.Listeners.Add(multiProcLogListener);
@@ -122,9 +125,9 @@ namespace ZzzPatReportViewer
         {
             // Get the assembly information
             Assembly assm = Assembly.GetExecutingAssembly();
-            string mutexname = "Global\\" + assm.GetType().GUID.ToString();
-            // A Global named mutex is shared across processes and sessions, so writes from
-            // concurrent instances do not interleave.
+            string mutexname = "Global\\" + assm.ManifestModule.ModuleVersionId.ToString();
+            // A Global named mutex, named after this build of the program, is shared across
+            // processes and sessions, so writes from concurrent instances do not interleave.
             WriteMutex = new Mutex(false, mutexname);
         }
 
@@ -180,6 +183,7 @@ namespace ZzzPatReportViewer
             {
                 try
                 {
+                    LogStream.Seek(0, SeekOrigin.End);
                     Trace.WriteLine(messageToLog);
                 }
                 finally
