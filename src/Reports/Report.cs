@@ -453,7 +453,7 @@ namespace ZzzPatReportViewer.Reports
                             if (placeHolder != null && placeHolder.Kind == ReportObjectKind.PictureObject)
                             {
                                 PictureObject picPlaceHolder = placeHolder as PictureObject;
-                                int dummyWidth = ScaleImageAndGetWidth(signaturePath, picPlaceHolder);
+                                ScaleImageAndGetWidth(signaturePath, picPlaceHolder);
                             }
                             else
                                 bSignatureIncluded = false;
@@ -481,14 +481,13 @@ namespace ZzzPatReportViewer.Reports
         private int ScaleImageAndGetWidth(string imagePath, PictureObject placeHolder)
         {
             float horRes, vertRes; //image resolutions (horizontal and vertical) in pixels
-            int resultWidth = 0; //scaled and adjusted width of the image that will be placed in the placeholder
 
             using (FileStream stream = new FileStream(imagePath, FileMode.Open, FileAccess.Read))
             {
-                using (System.Drawing.Image textureImage = System.Drawing.Image.FromStream(stream, false, false))
+                using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream, false, false))
                 {
-                    horRes = textureImage.PhysicalDimension.Width;
-                    vertRes = textureImage.PhysicalDimension.Height;
+                    horRes = image.PhysicalDimension.Width;
+                    vertRes = image.PhysicalDimension.Height;
                 }
             }
             
@@ -516,8 +515,7 @@ namespace ZzzPatReportViewer.Reports
 
             placeHolder.ObjectFormat.EnableCanGrow = false;
 
-            resultWidth = placeHolder.Width;
-            return resultWidth;
+            return placeHolder.Width;
         }
 
         /// <summary>
@@ -530,7 +528,7 @@ namespace ZzzPatReportViewer.Reports
             const string rptExtension = "rpt";
             const string rtfExtension = "rtf";
             // Excel exports use the .xls extension.
-            const string xlsxExtension = "xls";
+            const string xlsExtension = "xls";
             const string htmlExtension = "htm";
 
             //select format
@@ -556,7 +554,7 @@ namespace ZzzPatReportViewer.Reports
                     break;
                 case ExportType.Excel:
                     formatType = ExportFormatType.Excel;
-                    extension = xlsxExtension;
+                    extension = xlsExtension;
                     break;
                 case ExportType.HTML:
                     formatType = ExportFormatType.HTML40;
