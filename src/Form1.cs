@@ -36,17 +36,17 @@ namespace ZzzPatReportViewer
                 {
                     this.Invoke(new MethodInvoker(() =>
                     {
-                        ReportDocument cd = crystalReportViewer1.ReportSource as ReportDocument;
+                        ReportDocument rd = crystalReportViewer1.ReportSource as ReportDocument;
                         ReportPageRequestContext page = new ReportPageRequestContext();
-                        int LastPageNumber = cd.FormatEngine.GetLastPageNumber(page);
+                        int lastPageNumber = rd.FormatEngine.GetLastPageNumber(page);
 
                         // Jumps to a page near the end. Example: with 10 pages and _jumpBackPages
                         // 3 it shows page 7, and with 3 pages it shows page 2. With 1 or 2 pages
                         // it stays where it is.
-                        if (LastPageNumber > 3)
-                            crystalReportViewer1.ShowNthPage(LastPageNumber - _jumpBackPages);
-                        else if(LastPageNumber > 2)
-                            crystalReportViewer1.ShowNthPage(LastPageNumber - 1);
+                        if (lastPageNumber > 3)
+                            crystalReportViewer1.ShowNthPage(lastPageNumber - _jumpBackPages);
+                        else if(lastPageNumber > 2)
+                            crystalReportViewer1.ShowNthPage(lastPageNumber - 1);
 
                         // The timer was created with period -1, so it fires only once and can be
                         // released as soon as it has run.
@@ -57,8 +57,7 @@ namespace ZzzPatReportViewer
                 }
                 catch (Exception ex)
                 {
-                    string msg = "Exception on report load";
-                    Logger.Error(ex, msg);
+                    Logger.Error(ex, "Exception on report load");
                 }
             }
         }
@@ -152,7 +151,7 @@ namespace ZzzPatReportViewer
             }
 
             string subject;
-            string body;
+            string reportName;
             string attachmentFileName;
             ExportType exportType = ExportType.PDF;
             try
@@ -166,13 +165,13 @@ namespace ZzzPatReportViewer
                 Regex r = new Regex(string.Format("[{0}]", Regex.Escape(regexSearch)));
                 subject = r.Replace(subject, "");
 
-                body = string.IsNullOrWhiteSpace(subject) ? "SleepReport" : subject;
+                reportName = string.IsNullOrWhiteSpace(subject) ? "SleepReport" : subject;
 
-                attachmentFileName = _report.Export(exportType, body, true);
+                attachmentFileName = _report.Export(exportType, reportName, true);
             }
             catch (Exception ex)
             {
-                Logger.Error(ex, $"Error saving report to {exportType.ToString()}");
+                Logger.Error(ex, $"Error saving report to {exportType}");
 
                 // When there is an inner exception, its full text is shown and the outer message
                 // becomes the caption.
@@ -189,7 +188,7 @@ namespace ZzzPatReportViewer
 
                 var outlook = new OutlookMail
                 {
-                    MailSubject = body,
+                    MailSubject = reportName,
                     AttachmentPaths = attachmentFilenames
                 };
                 // The form was made topmost at startup; clearing this lets the mail window opened
@@ -199,7 +198,7 @@ namespace ZzzPatReportViewer
             }
             catch (Exception ex)
             {
-                Logger.Error(ex, $"Error sending mail");
+                Logger.Error(ex, "Error sending mail");
 
                 string text = ex.InnerException == null ? ex.Message : ex.InnerException.ToString();
                 // This reworded text tells the user that the blocking dialog is a mail dialog.
