@@ -84,9 +84,9 @@ namespace ZzzPatReportViewer
             Report report;
             try
             {
-                Logger.Info($"Calling ReportFactory.GetReport()");
+                Logger.Info("Calling ReportFactory.GetReport()");
                 report = ReportFactory.GetReport(reportType);
-                Logger.Info($"ReportFactory.GetReport() finished");
+                Logger.Info("ReportFactory.GetReport() finished");
             }
             catch (Exception ex)
             {
@@ -223,7 +223,7 @@ namespace ZzzPatReportViewer
             }
             catch (Exception e)
             {
-                Logger.Error(e, $"Error saving report to {exportType.ToString()}");
+                Logger.Error(e, $"Error saving report to {exportType}");
 
                 if(!backgroundRun)
                 {
