@@ -76,7 +76,7 @@ namespace ZzzPatReportViewer
             int level;
             // The config value counts the other way: 1 logs errors only, 2 adds warnings, and 3
             // logs everything. Example: LoggingLevel 2 maps to Warning, so Info lines are dropped.
-            _logLevel = (Severity)(Int32.TryParse(strLogLevel, out level) ? (int)GetSeverity(level) : int.MaxValue);
+            _logLevel = Int32.TryParse(strLogLevel, out level) ? GetSeverity(level) : Severity.None;
 
             if (_logLevel == Severity.None)
                 return false;
@@ -108,12 +108,11 @@ namespace ZzzPatReportViewer
             }
 
             // configure the trace listener to output to the log file
-            var fileStream = new FileStream(logFile, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
+            LogStream = new FileStream(logFile, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
             // The stream allows shared read and write, so several processes can append to one
             // file; Log moves it to the file's end before each line, since another process may
             // have written there. AutoFlush puts each line on disk straight away.
-            LogStream = fileStream;
-            var multiProcLogListener = new TextWriterTraceListener(fileStream);
+            var multiProcLogListener = new TextWriterTraceListener(LogStream);
 
             Trace.Listeners.Add(multiProcLogListener);
             Trace.AutoFlush = true;
