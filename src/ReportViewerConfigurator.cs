@@ -59,7 +59,7 @@ namespace ZzzPatReportViewer
 
             // ParentForm is used only when AdjustReportSize is set, and by then the viewer must
             // already sit on a form.
-            Form parentForm = _crystalReportViewer.ParentForm as Form;
+            Form parentForm = _crystalReportViewer.ParentForm;
             if (report.AdjustReportSize)
             {
                 // A fixed border and no maximize or minimize box keep the window at ReportSize.
@@ -270,9 +270,9 @@ namespace ZzzPatReportViewer
         private void AddReportCommentsButton()
         {
             ToolStrip toolStrip = FindToolStrip();
-            ToolStripButton genButton = new ToolStripButton("Report Comments");
-            genButton.Click += new EventHandler(OnReportCommentsClicked);
-            toolStrip.Items.Add(genButton);
+            ToolStripButton reportCommentsButton = new ToolStripButton("Report Comments");
+            reportCommentsButton.Click += new EventHandler(OnReportCommentsClicked);
+            toolStrip.Items.Add(reportCommentsButton);
         }
 
         /// <summary>
